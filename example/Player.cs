@@ -60,7 +60,7 @@ public class Player
 		script.GetType ().GetMethod (method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke (script, null);
 	}
 
-	private static Transform Find (string tag)
+	public static Transform Find (string tag)
 	{
 		return GameObject.FindWithTag (tag).transform;
 	}

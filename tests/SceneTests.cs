@@ -1,15 +1,11 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static Player;
 
 // The stand-in's objects and input are shared, so these tests stay in one class, which xunit runs one at a time.
 public class SceneTests
 {
-	static Transform Find (string tag)
-	{
-		return GameObject.FindWithTag (tag).transform;
-	}
-
 	static string Readout ()
 	{
 		return GameObject.FindWithTag ("DigitalClock").GetComponent<TextMesh> ().text;
