@@ -80,7 +80,7 @@ public class TimerBehaviour : MonoBehaviour
 			clockRotationCount = 1;
 		}
 
-		if (Input.touchCount > 0 && clockRotationCount == 0) {
+		if (Input.touchCount > 0 && Input.GetTouch (0).phase == TouchPhase.Began && clockRotationCount == 0) {
 			clockRotationCount = 1;
 		}
 

@@ -66,9 +66,11 @@ public class SceneTests
 		}
 		Assert.Equal (360f, Find ("GunClock").eulerAngles.z, 3);
 		Assert.NotEqual ("spinning", Readout ());
-		player.Frame (touches: 1);
-		player.Frame ();
-		Assert.Equal (362f, Find ("GunClock").eulerAngles.z, 3);
+		// A touch held past the end of its turn starts no second turn.
+		for (int frame = 0; frame < 240; frame++) {
+			player.Frame (touches: 1);
+		}
+		Assert.Equal (720f, Find ("GunClock").eulerAngles.z, 3);
 	}
 
 	[Fact]

@@ -38,9 +38,21 @@ namespace UnityEngine
 		}
 	}
 
+	public enum TouchPhase
+	{
+		Began,
+		Stationary
+	}
+
+	public struct Touch
+	{
+		public TouchPhase phase;
+	}
+
 	public static class Input
 	{
 		static bool mouseButton0Down;
+		static int touchCountBefore;
 
 		public static int touchCount { get; private set; }
 
@@ -48,7 +60,14 @@ namespace UnityEngine
 		public static void SetFrame (bool mouseButton0Down, int touchCount)
 		{
 			Input.mouseButton0Down = mouseButton0Down;
+			touchCountBefore = Input.touchCount;
 			Input.touchCount = touchCount;
+		}
+
+		// A touch that was not down in the frame before has just begun; one that was is held still.
+		public static Touch GetTouch (int index)
+		{
+			return new Touch { phase = index < touchCountBefore ? TouchPhase.Stationary : TouchPhase.Began };
 		}
 
 		public static bool GetMouseButtonDown (int button)
