@@ -50,7 +50,7 @@ public class TimerBehaviour : MonoBehaviour
 		longHand3 = GameObject.FindWithTag ("LongHand3").transform;
 		longHand4 = GameObject.FindWithTag ("LongHand4").transform;
 		for (int i = 0; i < 9; i++) {
-			secondHand [i] = GameObject.FindWithTag (("SecondHand" + (i + 1))).transform;
+			secondHand [i] = GameObject.FindWithTag ("SecondHand" + (i + 1)).transform;
 		}
 		cameraTargetDummy = GameObject.FindWithTag ("CameraTargetDummy").transform;
 		camera = GameObject.FindWithTag ("MainCamera").transform;
@@ -200,7 +200,7 @@ public class TimerBehaviour : MonoBehaviour
 	
 	float secondToRadian (int s)
 	{
-		double deg = (double)s * 6;
+		double deg = s * 6;
 		return (float)(Math.PI * deg / 180);
 	}
 }
