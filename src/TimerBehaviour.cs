@@ -49,7 +49,7 @@ public class TimerBehaviour : MonoBehaviour
 		longHand2 = GameObject.FindWithTag ("LongHand2").transform;
 		longHand3 = GameObject.FindWithTag ("LongHand3").transform;
 		longHand4 = GameObject.FindWithTag ("LongHand4").transform;
-		for (int i = 0; i < 9; i++) {
+		for (int i = 0; i < secondHand.Length; i++) {
 			secondHand [i] = GameObject.FindWithTag ("SecondHand" + (i + 1)).transform;
 		}
 		cameraTargetDummy = GameObject.FindWithTag ("CameraTargetDummy").transform;
@@ -165,7 +165,7 @@ public class TimerBehaviour : MonoBehaviour
 		longHand2.position = new Vector3 (0.25f * mpos.x, 0.25f * mpos.y, mpos.z);
 		longHand3.position = new Vector3 (0.5f * mpos.x, 0.5f * mpos.y, mpos.z);
 		longHand4.position = new Vector3 (0.75f * mpos.x, 0.75f * mpos.y, mpos.z);
-		for (int i = 0; i < 9; i++) {
+		for (int i = 0; i < secondHand.Length; i++) {
 			// Nine markers sit at 0 to 0.8 of the second radius, so none reaches the tip at 5.
 			secondHand [i].position = new Vector3 ((float)i / 10 * spos.x, (float)i / 10 * spos.y, spos.z);
 		}
