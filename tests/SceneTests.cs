@@ -18,7 +18,7 @@ public class SceneTests
 		Assert.Equal (z, v.z, 3);
 	}
 
-	// The place the share of the way from one position to another.
+	// Checks that v lies the given share of the way from one position to another.
 	static void Between (Vector3 from, Vector3 to, float share, Vector3 v)
 	{
 		Near (from.x + share * (to.x - from.x), from.y + share * (to.y - from.y), from.z + share * (to.z - from.z), v);
